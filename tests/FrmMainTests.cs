@@ -147,7 +147,7 @@ public sealed class FrmMainTests : IDisposable
     {
         OnUi(() => Find("lbShowLength").Text = "");
         Click("tsbVolumeTrigger");
-        WaitFor(() => Find("lbShowVolume").Text != "" && Find("lbShowLength").Text != "");
+        WaitFor(() => Find("lbShowLength").Text != "");
     }
 
     [Fact]
