@@ -270,12 +270,18 @@ namespace WeltaRix
                     if (rectCali.Width > 0 && rectCali.Height > 0)
                     {
                         //绘制校验平面
-                        e.Graphics.DrawRectangle(new Pen(Color.Green, 3.0F), rectCali);
+                        using (Pen pen = new Pen(Color.Green, 3.0F))
+                        {
+                            e.Graphics.DrawRectangle(pen, rectCali);
+                        }
                     }
 
                     if (rectSafe.Width > 0 && rectSafe.Height > 0)
                     {
-                        e.Graphics.DrawRectangle(new Pen(Color.Red, 3.0F), rectSafe);
+                        using (Pen pen = new Pen(Color.Red, 3.0F))
+                        {
+                            e.Graphics.DrawRectangle(pen, rectSafe);
+                        }
                     }
                 }
             }
@@ -287,7 +293,10 @@ namespace WeltaRix
                 //绘制测量区域
                 foreach (Line line in lines)
                 {
-                    e.Graphics.DrawLine(new Pen(Color.Blue, 2.0F), line.StartPoint, line.EndPoint);
+                    using (Pen pen = new Pen(Color.Blue, 2.0F))
+                    {
+                        e.Graphics.DrawLine(pen, line.StartPoint, line.EndPoint);
+                    }
                 }
             }
         }
