@@ -564,7 +564,12 @@ namespace WeltaRix
 
                             this.InvokeOnUiThreadIfRequired(delegate
                             {
+                                Image oldImage = pbVolumeView.Image;
                                 pbVolumeView.Image = (Image)bmap;
+                                if (oldImage != null)
+                                {
+                                    oldImage.Dispose();
+                                }
                             });
 
                             // A trigger is checked after each depth image and again at the end of
