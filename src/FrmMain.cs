@@ -610,7 +610,10 @@ namespace WeltaRix
                             MessageBox.Show(ex.Message);
                         }
                         m_bSafePlane = false;
-                        tsbCalibration.Enabled = true;
+                        this.InvokeOnUiThreadIfRequired(delegate
+                        {
+                            tsbCalibration.Enabled = true;
+                        });
                     }
                     // A ManualResetEvent stays set until it is Reset, so a trigger that arrives
                     // while no depth image came in is picked up here.
