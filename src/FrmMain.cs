@@ -603,6 +603,10 @@ namespace WeltaRix
                                 {
                                     MessageBox.Show(Properties.Resources.CALIBRATION_FAILED, Properties.Resources.POPUP_HINT);
                                 }
+                                else
+                                {
+                                    MessageBox.Show(Properties.Resources.CALIBRATION_SUCESS, Properties.Resources.POPUP_HINT);
+                                }
                             }));
                         }
                         catch (Exception ex)
@@ -664,9 +668,8 @@ namespace WeltaRix
                 PlaneH = tempRec.Height;
 
                 // This flag is read by the worker thread. On its next pass it writes the planes
-                // from PlaneX..PlaneH and runs TYVolumeSystemCalib on the UI thread.
+                // from PlaneX..PlaneH, runs TYVolumeSystemCalib on the UI thread and shows its result.
                 m_bSafePlane = true; //绝对或相对坐标系
-                MessageBox.Show(Properties.Resources.CALIBRATION_SUCESS, Properties.Resources.POPUP_HINT);
             }
             tsbCalibration.Enabled = true;
         }

@@ -138,9 +138,8 @@ public sealed class FrmMainTests : IDisposable
     {
         Click("tsbCalibration");
         Assert.Equal(strings.GetString("CALIBRATION_HINT"), Answer(DialogResult.Yes));
+        // The worker calibrates on its next pass and then says so.
         Assert.Equal(strings.GetString("CALIBRATION_SUCESS"), Answer(DialogResult.OK));
-        // The worker calibrates on its next pass.
-        Thread.Sleep(1000);
     }
 
     private void Measure()
@@ -208,8 +207,7 @@ public sealed class FrmMainTests : IDisposable
 
         Click("tsbCalibration");
         Answer(DialogResult.Yes);
-        string[] answers = { Answer(DialogResult.OK), Answer(DialogResult.OK) };
-        Assert.Contains(strings.GetString("CALIBRATION_FAILED"), answers);
+        Assert.Equal(strings.GetString("CALIBRATION_FAILED"), Answer(DialogResult.OK));
 
         Measure();
         Assert.Equal(new[] { "--", "--", "--", "--" }, Labels());
