@@ -338,12 +338,12 @@ namespace WeltaRix
         /// </summary>
         private void ConvertDepthFrame(short[] depthFrame, byte[] depthFrame32, int iWidth, int iHeight)
         {
-           int tooNearDepth = iWidth * iHeight;
-            int unknownDepth = iWidth * iHeight * 4;
+            int pixelCount = iWidth * iHeight;
+            int byteCount = iWidth * iHeight * 4;
 
             // The two limits are the pixel count and the byte count, so every 16-bit sample maps
             // to one 4-byte pixel.
-            for (int i16 = 0, i32 = 0; i16 < tooNearDepth && i32 < unknownDepth; i16++, i32 += 4)
+            for (int i16 = 0, i32 = 0; i16 < pixelCount && i32 < byteCount; i16++, i32 += 4)
             {
                 // The depth is divided by 8 and then cast to byte, which keeps only the low 8
                 // bits. For example, 1000 becomes 125, while 2400 becomes 300 and wraps to 44.
