@@ -149,7 +149,7 @@ namespace WeltaRix
         {
             // One 4-byte buffer is reused for every property. Each value is written as an Int32
             // just before its call.
-            IntPtr intPtr = Marshal.AllocHGlobal((Int32)4);
+            IntPtr intPtr = Marshal.AllocHGlobal(4);
 
             try
             {
@@ -209,7 +209,7 @@ namespace WeltaRix
             blnDraws = true;
             // The view is 480 pixels wide against a 640-pixel camera image, so the factor is 0.75.
             // The camera plane 120,90,400,300 is drawn at 90,67,300,225.
-            dZoomCoffe = (double)pbVolumeView.Width / (double)iWidth;
+            dZoomCoffe = (double)pbVolumeView.Width / iWidth;
 
             //标记校准平面
             rectCali.X = (int)(PlaneX * dZoomCoffe);
@@ -368,7 +368,7 @@ namespace WeltaRix
 
                 // This is recomputed here because tsbCalibration_Click leaves the field holding
                 // the inverse ratio.
-                dZoomCoffe = (double)pbVolumeView.Width / (double)iWidth;
+                dZoomCoffe = (double)pbVolumeView.Width / iWidth;
 
                 ///----------------------边框1------------
                 startPoint.X = (int)(iObjectPoint[0] * dZoomCoffe);
@@ -565,7 +565,7 @@ namespace WeltaRix
                             this.InvokeOnUiThreadIfRequired(delegate
                             {
                                 Image oldImage = pbVolumeView.Image;
-                                pbVolumeView.Image = (Image)bmap;
+                                pbVolumeView.Image = bmap;
                                 if (oldImage != null)
                                 {
                                     oldImage.Dispose();
@@ -655,7 +655,7 @@ namespace WeltaRix
                 // The same dZoomCoffe field is reused inverted here (640 / 480 ≈ 1.333) to turn
                 // view pixels back into camera pixels. For example, a rectangle drawn at 90,67
                 // becomes 120,89, because the cast truncates 89.33.
-                dZoomCoffe = (double)iWidth / (double)pbVolumeView.Width; //显示的x与子机字参数坐标比
+                dZoomCoffe = (double)iWidth / pbVolumeView.Width; //显示的x与子机字参数坐标比
 
                 tempRec.X = (int)(rectCali.X * dZoomCoffe);
                 tempRec.Y = (int)(rectCali.Y * dZoomCoffe);
