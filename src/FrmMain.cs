@@ -113,8 +113,7 @@ namespace WeltaRix
         /// </summary>
         private void InitVolumeSystem()
         {
-            int iRet = -1;
-            iRet = CTyvloume.TYVolumeSystemInit(true, false);
+            int iRet = CTyvloume.TYVolumeSystemInit(true, false);
             if (iRet == (int)TY_STATUS.TY_STATUS_OK)
             {   //初始化系统参数
                 // These must be set before setSafeAndCalibrationPlane and
