@@ -217,10 +217,10 @@ namespace WeltaRix
             rectCali.Height = (int)(PlaneH * dZoomCoffe);
 
             //标记安全平面
-            rectSafe.X = (int)(70.0F * dZoomCoffe);
-            rectSafe.Y = (int)(40.0F * dZoomCoffe);
-            rectSafe.Width = (int)(500.0F * dZoomCoffe);
-            rectSafe.Height = (int)(400.0F * dZoomCoffe);
+            rectSafe.X = (int)(safeRect.X * dZoomCoffe);
+            rectSafe.Y = (int)(safeRect.Y * dZoomCoffe);
+            rectSafe.Width = (int)(safeRect.Width * dZoomCoffe);
+            rectSafe.Height = (int)(safeRect.Height * dZoomCoffe);
         }
 
         /// <summary>
